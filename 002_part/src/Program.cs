@@ -51,6 +51,7 @@ class Program
             }
             if (Message.StartsWith("quit"))
             {
+                Clients.Remove(remoteEP);
                 if (Message.EndsWith("drawer"))
                 {
                     foreach (IPEndPoint sendEP in Clients)
@@ -59,7 +60,6 @@ class Program
                         server.Send(received, received.Length, sendEP);
                     }
                 }
-                Clients.Remove(remoteEP);
             }
             if (Message.StartsWith("draw"))
             {
@@ -71,7 +71,7 @@ class Program
             }
             if (Message.StartsWith("gues"))
             {
-                if (Message.EndsWith(matchAnswer))
+                if (Message.ToLower().EndsWith(matchAnswer))
                 {
                     Message = Message + "true";
                 }
