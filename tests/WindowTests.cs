@@ -42,14 +42,19 @@ public class WindowTests : Game
         Field<Button>(button).PerformClick();
     }
 
-    /// <summary>Pumps the form's messages until the list shows the line, or fails.</summary>
-    void Shows(string line)
+    /// <summary>Pumps the form's messages until done, or for the given time.</summary>
+    void Pump(Func<bool> done, int ms = 3000)
     {
-        for (int i = 0; i < 300 && !List.Contains(line + Environment.NewLine); i++)
+        for (int i = 0; i < ms / 10 && !done(); i++)
         {
             Application.DoEvents();
             Thread.Sleep(10);
         }
+    }
+
+    void Shows(string line)
+    {
+        Pump(() => List.Contains(line + Environment.NewLine));
         Assert.Contains(line + Environment.NewLine, List);
     }
 
@@ -167,12 +172,62 @@ public class WindowTests : Game
     }
 
     [Fact]
-    public void C6_AGuesserSeesTheDrawerQuit_AndLeaves()
+    public void C6_AGuesserSeesTheDrawerQuit_ThenQuitsAndJoinsAgain()
     {
         UdpClient drawer = Join("drawer");
         Click("join_guesser");
         Send(drawer, "quit-drawer");
         Shows("The drawer quitted, the game is finished! ");
-        Join("drawer");
+        Click("quitB");
+        Click("join_drawer");
+        Shows("Please submit a word.");
+        Click("quitB");
+    }
+
+    [Fact]
+    public void AGuessersQuitRepeatsNoLine_AndItJoinsAgain()
+    {
+        UdpClient drawer = Join("drawer");
+        Click("join_guesser");
+        Send(drawer, "gues-Bob guessed pear");
+        Shows("Bob guessed pear which was RIGHT! ");
+        Click("quitB");
+        Pump(() => false, 500);
+        Assert.Equal(List.IndexOf("Bob guessed"), List.LastIndexOf("Bob guessed"));
+        Click("join_guesser");
+        Send(drawer, "gues-Bob guessed plum");
+        Shows("Bob guessed plum which was RIGHT! ");
+        Click("quitB");
+    }
+
+    [Fact]
+    public void TheDrawerQuits_JoinsAgainAsDrawer_AndPlaysANewWord()
+    {
+        Click("join_drawer");
+        Field<TextBox>("msgBox").Text = "apple";
+        Click("send");
+        Click("quitB");
+        Click("join_drawer");
+        Assert.True(Field<TextBox>("msgBox").Enabled);
+        Field<TextBox>("msgBox").Text = "pear";
+        Click("send");
+        Send(Join("guesser"), "gues-Bob guessed pear");
+        Shows("Bob guessed pear which was RIGHT! ");
+        Click("quitB");
+    }
+
+    [Fact]
+    public void TheDrawerQuits_AndJoinsAsAGuesser()
+    {
+        Click("join_drawer");
+        UdpClient guesser = Join("guesser");
+        Click("quitB");
+        Click("join_guesser");
+        Assert.Equal("GUESS!", Field<Button>("send").Text);
+        Field<TextBox>("nameText").Text = "Ann";
+        Field<TextBox>("msgBox").Text = "pear";
+        Click("send");
+        Shows("Ann guessed pear which was RIGHT! ");
+        Click("quitB");
     }
 }

@@ -60,6 +60,7 @@ namespace WindowsFormsApplication1
                 join_guesser.Enabled = false;
                 join_drawer.Enabled = false;
                 isDrawer = true;
+                abortThreads = false;
                 
                 SetText(message);
                 SetText("Please submit a word.");
@@ -148,6 +149,9 @@ namespace WindowsFormsApplication1
             client.Send(b, b.Length);
             client.Close();
 
+            isDrawer = false;
+            msgBox.Enabled = true;
+            send.Text = "GUESS!";
             send.Enabled = false;
             join_guesser.Enabled = true;
             join_drawer.Enabled = true;
@@ -189,6 +193,7 @@ namespace WindowsFormsApplication1
                     catch(SocketException)
                     {
                         abortThreads = true;
+                        break;
                     }
  
                     if (msg.StartsWith("draw"))
@@ -239,10 +244,9 @@ namespace WindowsFormsApplication1
                     {
                             msg = "quit";
                             b = Encoding.ASCII.GetBytes(msg);
-                            // Acknowledges the drawer's quit before closing, then ends this loop
-                            // for good.
+                            // Acknowledges the drawer's quit, then ends this loop for good; Quit
+                            // closes the client.
                             client.Send(b, b.Length);
-                            client.Close();
                             SetText("The drawer quitted, the game is finished! ");
                             abortThreads = true;
                             Thread.CurrentThread.Abort();
