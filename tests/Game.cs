@@ -4,6 +4,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -29,7 +30,7 @@ public class Game : IDisposable
                 Send(probe, "join-guesser");
                 if (Receive(probe, 100) == "denied") return;
             }
-            System.Threading.Thread.Sleep(100);
+            Thread.Sleep(100);
         }
         throw new Exception("the server did not answer");
     }

@@ -86,7 +86,7 @@ public class WindowTests : Game
         Shows("Please submit a word.");
         Assert.Equal("Submit", Field<Button>("send").Text);
         Click("quitB");
-        UdpClient other = Join("drawer");
+        Join("drawer");
         Click("join_drawer");
         Shows("Cannot Join As a Drawer for This Server!");
     }
@@ -97,7 +97,7 @@ public class WindowTests : Game
         Click("join_guesser");
         Shows("Cannot Join As a Guesser for This Server, a drawer must begin the game!");
         Shows("denied");
-        UdpClient drawer = Join("drawer");
+        Join("drawer");
         Click("join_guesser");
         Shows("accept");
         Click("quitB");
@@ -140,7 +140,7 @@ public class WindowTests : Game
         Shows("accept");
         Assert.False(HasBlue(Panel));
         Send(drawer, "drawx20y20x120y60x");
-        for (int i = 0; i < 100 && !HasBlue(Panel); i++) Thread.Sleep(10);
+        Pump(() => HasBlue(Panel));
         Assert.True(HasBlue(Panel));
         Click("quitB");
     }
@@ -220,7 +220,7 @@ public class WindowTests : Game
     public void TheDrawerQuits_AndJoinsAsAGuesser()
     {
         Click("join_drawer");
-        UdpClient guesser = Join("guesser");
+        Join("guesser");
         Click("quitB");
         Click("join_guesser");
         Assert.Equal("GUESS!", Field<Button>("send").Text);
