@@ -21,6 +21,9 @@ public class ServerTests : Game
     public void S2_GuessesAreJudgedAgainstTheWord_InAnyCase()
     {
         UdpClient drawer = Join("drawer"), guesser = Join("guesser");
+        Send(guesser, "gues-Bob guessed Apple");
+        Assert.Equal("gues-Bob guessed Applefalse", Receive(drawer));
+        Assert.Equal("gues-Bob guessed Applefalse", Receive(guesser));
         Send(drawer, "submit-Apple");
         Send(guesser, "gues-Bob guessed pear");
         Assert.Equal("gues-Bob guessed pearfalse", Receive(drawer));
@@ -43,10 +46,14 @@ public class ServerTests : Game
     public void S4_TheDrawersQuitReachesTheOthersOnly_AndAnEmptyGameTakesANewDrawer()
     {
         UdpClient drawer = Join("drawer"), guesser = Join("guesser");
+        Send(drawer, "submit-apple");
         Send(drawer, "quit-drawer");
         Assert.Equal("quit-drawer", Receive(guesser));
         Assert.Null(Receive(drawer, 500));
         Send(guesser, "quit");
         Join("drawer");
+        UdpClient next = Join("guesser");
+        Send(next, "gues-Bob guessed apple");
+        Assert.Equal("gues-Bob guessed applefalse", Receive(next));
     }
 }

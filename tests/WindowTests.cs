@@ -89,6 +89,10 @@ public class WindowTests : Game
         Join("drawer");
         Click("join_drawer");
         Shows("Cannot Join As a Drawer for This Server!");
+        Field<TextBox>("msgList").Text = "";
+        Field<TextBox>("portText").Text = "9051";
+        Click("join_drawer");
+        Shows("Cannot Join As a Drawer for This Server!");
     }
 
     [Fact]
@@ -167,6 +171,7 @@ public class WindowTests : Game
         Click("join_drawer");
         UdpClient guesser = Join("guesser");
         Click("quitB");
+        Click("quitB");
         Assert.Equal("quit-drawer", Receive(guesser));
         Assert.True(Field<Button>("join_drawer").Enabled && Field<Button>("join_guesser").Enabled);
     }
@@ -190,13 +195,13 @@ public class WindowTests : Game
         UdpClient drawer = Join("drawer");
         Click("join_guesser");
         Send(drawer, "gues-Bob guessed pear");
-        Shows("Bob guessed pear which was RIGHT! ");
+        Shows("Bob guessed pear which was WRONG! ");
         Click("quitB");
         Pump(() => false, 500);
         Assert.Equal(List.IndexOf("Bob guessed"), List.LastIndexOf("Bob guessed"));
         Click("join_guesser");
         Send(drawer, "gues-Bob guessed plum");
-        Shows("Bob guessed plum which was RIGHT! ");
+        Shows("Bob guessed plum which was WRONG! ");
         Click("quitB");
     }
 
@@ -227,7 +232,7 @@ public class WindowTests : Game
         Field<TextBox>("nameText").Text = "Ann";
         Field<TextBox>("msgBox").Text = "pear";
         Click("send");
-        Shows("Ann guessed pear which was RIGHT! ");
+        Shows("Ann guessed pear which was WRONG! ");
         Click("quitB");
     }
 }

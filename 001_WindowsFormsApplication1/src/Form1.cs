@@ -49,8 +49,12 @@ namespace WindowsFormsApplication1
             client.Send(b, b.Length);
 
             IPEndPoint server = new IPEndPoint(IPAddress.Any, 0);
-            // Blocks the UI thread until the server replies to the join request.
-            b = client.Receive(ref server);
+            // Blocks the UI thread until the server replies to the join request, for five seconds at
+            // most; no reply, or a refused connection, is taken as a refusal.
+            client.Client.ReceiveTimeout = 5000;
+            try { b = client.Receive(ref server); }
+            catch (SocketException) { b = new byte[0]; }
+            client.Client.ReceiveTimeout = 0;
             message = Encoding.ASCII.GetString(b, 0, b.Length);
    
 
@@ -73,6 +77,8 @@ namespace WindowsFormsApplication1
 
             else
             {               
+                client.Close();
+                client = null;
                 SetText("Cannot Join As a Drawer for This Server!");
             }
 
@@ -90,7 +96,10 @@ namespace WindowsFormsApplication1
             client.Send(b, b.Length);
 
             IPEndPoint server = new IPEndPoint(IPAddress.Any, 0);
-            b = client.Receive(ref server);
+            client.Client.ReceiveTimeout = 5000;
+            try { b = client.Receive(ref server); }
+            catch (SocketException) { b = new byte[0]; }
+            client.Client.ReceiveTimeout = 0;
             message = Encoding.ASCII.GetString(b, 0, b.Length);
 
             if (message == "accept")
@@ -107,6 +116,8 @@ namespace WindowsFormsApplication1
             }
             else
             {
+                client.Close();
+                client = null;
                 SetText("Cannot Join As a Guesser for This Server, a drawer must begin the game!");
                 SetText(message);
             }
@@ -148,6 +159,7 @@ namespace WindowsFormsApplication1
             byte[] b = Encoding.ASCII.GetBytes(message);
             client.Send(b, b.Length);
             client.Close();
+            client = null;
 
             isDrawer = false;
             msgBox.Enabled = true;
@@ -204,30 +216,34 @@ namespace WindowsFormsApplication1
                         msg = msg.Length > 5 ? msg.Substring(5) : "";
                         int lastX = 0, lastY = 0;
                         int start = 0;
-                        for (int i = 0; i < msg.Length; i++)
+                        // The drawing thread empties toDraw under the same lock once it has painted it.
+                        lock (toDraw)
                         {
-                            char c = msg[i];
-                            if (c != 'x' && c != 'y')
-                                continue;
-                            int value;
-                            // Parsing stops at the first token that is not a number; points parsed
-                            // before it are kept.
-                            if (!int.TryParse(msg.Substring(start, i - start), out value))
-                                break;
-                            if (c == 'y')
+                            for (int i = 0; i < msg.Length; i++)
                             {
-                                lastX = value;
+                                char c = msg[i];
+                                if (c != 'x' && c != 'y')
+                                    continue;
+                                int value;
+                                // Parsing stops at the first token that is not a number; points parsed
+                                // before it are kept.
+                                if (!int.TryParse(msg.Substring(start, i - start), out value))
+                                    break;
+                                if (c == 'y')
+                                {
+                                    lastX = value;
+                                }
+                                else
+                                {
+                                    lastY = value;
+                                    // A point is added only when its Y is closed by an 'x'.
+                                    toDraw.Add(new Point(lastX, lastY));
+                                }
+                                start = i + 1;
                             }
-                            else
-                            {
-                                lastY = value;
-                                // A point is added only when its Y is closed by an 'x'.
-                                toDraw.Add(new Point(lastX, lastY));
-                            }
-                            start = i + 1;
+                            // Signals the drawing thread that toDraw holds a batch to paint.
+                            startDrawing = true;
                         }
-                        // Signals the drawing thread that toDraw holds a batch to paint.
-                        startDrawing = true;
                     }
                     else if (msg.StartsWith("accept"))
                         SetText(Encoding.ASCII.GetString(b, 0, b.Length));
@@ -256,7 +272,7 @@ namespace WindowsFormsApplication1
                     else
                     {
                         if (msg.Length > 5)
-                            SetText(msgList.Text + System.Environment.NewLine + Encoding.ASCII.GetString(b, 4, b.Length - 4));
+                            SetText(Encoding.ASCII.GetString(b, 4, b.Length - 4));
                     }
 
 
@@ -287,26 +303,31 @@ namespace WindowsFormsApplication1
                     {
                         if (startDrawing == true)
                         {
-                            if (toDraw.Count > 0)
+                            // Points that come in while the batch is painted wait for the lock, so the
+                            // Clear below never drops them.
+                            lock (toDraw)
                             {
-                                
-                                Point last = (Point)toDraw[0];
-                                // Both ends start at the first point, so each batch opens with a
-                                // zero-length segment and is not joined to the previous batch.
-                                Point cur = (Point)toDraw[0];
-
-                                for (int i = 0; i < toDraw.Count; i++)
+                                if (toDraw.Count > 0)
                                 {
-                                    cur = (Point)toDraw[i];
-                                    g.DrawLine(MyPanel.p, cur, last);
-                                    last = cur;
+                                
+                                    Point last = (Point)toDraw[0];
+                                    // Both ends start at the first point, so each batch opens with a
+                                    // zero-length segment and is not joined to the previous batch.
+                                    Point cur = (Point)toDraw[0];
 
+                                    for (int i = 0; i < toDraw.Count; i++)
+                                    {
+                                        cur = (Point)toDraw[i];
+                                        g.DrawLine(MyPanel.p, cur, last);
+                                        last = cur;
+
+                                    }
+                                    System.Console.WriteLine(cur + "  last  " + last);
+                                    // The flag is cleared and the list emptied only after the whole
+                                    // batch has been drawn.
+                                    startDrawing = false;
+                                    toDraw.Clear();
                                 }
-                                System.Console.WriteLine(cur + "  last  " + last);
-                                // The flag is cleared and the list emptied only after the whole
-                                // batch has been drawn.
-                                startDrawing = false;
-                                toDraw.Clear();
                             }
                         }
                        

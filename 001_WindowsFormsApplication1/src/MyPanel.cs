@@ -35,6 +35,7 @@ namespace WindowsFormsApplication1
             g = this.CreateGraphics();
             p = new Pen(Color.FromName(pen_color));
             g.Clip.MakeInfinite();
+            g.Dispose();
             pointss = new ArrayList();
         }
         protected override void OnMouseDown(MouseEventArgs e)

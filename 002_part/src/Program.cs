@@ -16,7 +16,10 @@ class Program
         string matchAnswer = "";
         while (true)
         {
-            byte[] received = server.Receive(ref remoteEP);
+            byte[] received;
+            // A datagram sent to a player that has gone can come back as a reset; the game goes on.
+            try { received = server.Receive(ref remoteEP); }
+            catch (SocketException e) when (e.SocketErrorCode == SocketError.ConnectionReset) { continue; }
             Console.Write("Received from {0}: ", remoteEP.ToString());
             string Message = Encoding.ASCII.GetString(received, 0, received.Length);
             Console.WriteLine(Message);
@@ -26,6 +29,7 @@ class Program
                 {
                     if(Clients.Count == 0)
                     {
+                        matchAnswer = "";
                         addDrawer(Clients, localEP, server, remoteEP);
                     }
                     else
@@ -71,7 +75,7 @@ class Program
             }
             if (Message.StartsWith("gues"))
             {
-                if (Message.ToLower().EndsWith(matchAnswer))
+                if (matchAnswer != "" && Message.ToLower().EndsWith(matchAnswer))
                 {
                     Message = Message + "true";
                 }
