@@ -52,8 +52,14 @@ namespace WindowsFormsApplication1
             // Blocks the UI thread until the server replies to the join request, for five seconds at
             // most; no reply, or a refused connection, is taken as a refusal.
             client.Client.ReceiveTimeout = 5000;
-            try { b = client.Receive(ref server); }
-            catch (SocketException) { b = new byte[0]; }
+            try
+            {
+                b = client.Receive(ref server);
+            }
+            catch (SocketException)
+            {
+                b = new byte[0];
+            }
             client.Client.ReceiveTimeout = 0;
             message = Encoding.ASCII.GetString(b, 0, b.Length);
    
@@ -97,8 +103,14 @@ namespace WindowsFormsApplication1
 
             IPEndPoint server = new IPEndPoint(IPAddress.Any, 0);
             client.Client.ReceiveTimeout = 5000;
-            try { b = client.Receive(ref server); }
-            catch (SocketException) { b = new byte[0]; }
+            try
+            {
+                b = client.Receive(ref server);
+            }
+            catch (SocketException)
+            {
+                b = new byte[0];
+            }
             client.Client.ReceiveTimeout = 0;
             message = Encoding.ASCII.GetString(b, 0, b.Length);
 

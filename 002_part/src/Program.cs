@@ -18,8 +18,14 @@ class Program
         {
             byte[] received;
             // A datagram sent to a player that has gone can come back as a reset; the game goes on.
-            try { received = server.Receive(ref remoteEP); }
-            catch (SocketException e) when (e.SocketErrorCode == SocketError.ConnectionReset) { continue; }
+            try
+            {
+                received = server.Receive(ref remoteEP);
+            }
+            catch (SocketException e) when (e.SocketErrorCode == SocketError.ConnectionReset)
+            {
+                continue;
+            }
             Console.Write("Received from {0}: ", remoteEP.ToString());
             string Message = Encoding.ASCII.GetString(received, 0, received.Length);
             Console.WriteLine(Message);
