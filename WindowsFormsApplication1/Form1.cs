@@ -203,7 +203,7 @@ namespace WindowsFormsApplication1
         {
             
             // Background loop that reads every server datagram and dispatches on its text prefix.
-            Thread treadReceive = new Thread(() =>
+            Thread receiveThread = new Thread(() =>
             {
                 while (!abortThreads)
                 {
@@ -292,8 +292,8 @@ namespace WindowsFormsApplication1
                 }
                 
             });
-            treadReceive.IsBackground = true;
-            treadReceive.Start();
+            receiveThread.IsBackground = true;
+            receiveThread.Start();
 
             
         }
@@ -305,7 +305,7 @@ namespace WindowsFormsApplication1
         void DrawOnPanel()
         {
             hwnd = thePanel.Handle;
-            Thread receiveAndDrawThread = new Thread(() => {
+            Thread drawThread = new Thread(() => {
                 Graphics g;
                 g = Graphics.FromHwnd(hwnd);
               
@@ -330,7 +330,7 @@ namespace WindowsFormsApplication1
                                     for (int i = 0; i < toDraw.Count; i++)
                                     {
                                         cur = (Point)toDraw[i];
-                                        g.DrawLine(MyPanel.p, cur, last);
+                                        g.DrawLine(MyPanel.pen, cur, last);
                                         last = cur;
 
                                     }
@@ -352,8 +352,8 @@ namespace WindowsFormsApplication1
                 }
                 
             });
-            receiveAndDrawThread.IsBackground = true;
-            receiveAndDrawThread.Start();
+            drawThread.IsBackground = true;
+            drawThread.Start();
             
         }
     }

@@ -15,9 +15,9 @@ namespace WindowsFormsApplication1
         /// <summary>
         /// Static so Form1's drawing thread can paint received strokes with the same pen.
         /// </summary>
-        public static Pen p;
+        public static Pen pen;
         private Graphics g;
-        private ArrayList pointss;
+        private ArrayList points;
         /// <summary>
         /// Point.Empty serves as "no previous point"; a real point at (0,0) also equals Empty and
         /// is treated the same way.
@@ -33,10 +33,10 @@ namespace WindowsFormsApplication1
         public MyPanel()
         {
             g = this.CreateGraphics();
-            p = new Pen(Color.FromName(pen_color));
+            pen = new Pen(Color.FromName(pen_color));
             g.Clip.MakeInfinite();
             g.Dispose();
-            pointss = new ArrayList();
+            points = new ArrayList();
         }
         protected override void OnMouseDown(MouseEventArgs e)
         {
@@ -53,12 +53,12 @@ namespace WindowsFormsApplication1
                 // example, (3,4) and (5,6) give "drawx3y4x5y6x". The receiver relies on that
                 // trailing "x" to finish the last point.
                 string message = "draw";
-                for (int i = 0; i < pointss.Count; i++) {
-                    Point a = (Point)pointss[i];
+                for (int i = 0; i < points.Count; i++) {
+                    Point a = (Point)points[i];
                     message = message + "x" + a.X + "y" + a.Y;
                 }
                 message += "x";
-                pointss.Clear();
+                points.Clear();
                 byte[] b = Encoding.ASCII.GetBytes(message);
                 if (client!=null) client.Send(b, b.Length);
             
@@ -86,9 +86,9 @@ namespace WindowsFormsApplication1
                         // The segment joins to the previous mouse position, but only the current
                         // point is queued for sending, so the receiver rebuilds the line from the
                         // queued points alone.
-                        g.DrawLine(p, cur_point, last_point);
+                        g.DrawLine(pen, cur_point, last_point);
                         System.Console.WriteLine(cur_point + "  last  " + last_point);
-                        pointss.Add(cur_point);  
+                        points.Add(cur_point);  
                     }
                     finally
                     {
