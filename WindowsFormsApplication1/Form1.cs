@@ -306,14 +306,13 @@ namespace WindowsFormsApplication1
         {
             hwnd = thePanel.Handle;
             Thread drawThread = new Thread(() => {
-                Graphics g;
-                g = Graphics.FromHwnd(hwnd);
+                Graphics g = Graphics.FromHwnd(hwnd);
               
                 try
                 {
                     while (!abortThreads)
                     {
-                        if (startDrawing == true)
+                        if (startDrawing)
                         {
                             // Points that come in while the batch is painted wait for the lock, so the
                             // Clear below never drops them.

@@ -74,11 +74,7 @@ namespace WindowsFormsApplication1
 
                 if (mouse_down)
                 {
-                    IntPtr hwnd;
-                    Graphics g;
-
-                    hwnd = this.Handle;
-                    g = Graphics.FromHwnd(hwnd);
+                    Graphics g = Graphics.FromHwnd(this.Handle);
 
                     try
                     {
